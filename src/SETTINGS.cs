@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Asset for global tuning plus per-level and per-episode data, all set in the inspector.
+/// </summary>
+[CreateAssetMenu(fileName = "Settings", menuName = "SETTINGS", order = 1)]
+public class SETTINGS : ScriptableObject
+{
+    public float speedCosmonaut;
+    public int secondWait;
+    public List<LevelSettings> level;
+
+    public List<Episode> episodeLvl;
+}
+[System.Serializable]
+public class LevelSettings
+{
+    public List<PositionСosmonaut> cosmonauts;
+    public float speedRocket;
+    public int coins;
+    public RocketPositioin positionRocket;
+    public EarthDirection earthDirection;
+    public float earthSpeed;
+    public bool bonusModul;
+}
+[System.Serializable]
+public class Episode
+{
+    /// <summary>
+    /// First and last level of the episode, both inclusive, as TopArtManger and StageLvl check
+    /// them.
+    /// </summary>
+    public int startLvl;
+    public int endLvl;
+}
+[System.Serializable]
+public class PositionСosmonaut
+{
+    public int position;
+}
