@@ -74,7 +74,7 @@ public class BannerViewAdMob : MonoBehaviour
 
     public void StopViewBanner()
     {
-        bannerView.Destroy();
+        bannerView?.Destroy();
     }
 
 

@@ -74,6 +74,7 @@ public class ButtonEarthMenu : MonoBehaviour
         if (isBlock)
         {
             PopupManager.Inst().showPopupInWork();
+            return;
         }
 
 

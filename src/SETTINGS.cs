@@ -19,10 +19,18 @@ public class LevelSettings
     public List<PositionСosmonaut> cosmonauts;
     public float speedRocket;
     public int coins;
-    public RocketPositioin positionRocket;
-    public EarthDirection earthDirection;
+    public logicRocket positionRocket;
+    public logicRocket earthDirection;
     public float earthSpeed;
     public bool bonusModul;
+}
+/// <summary>
+/// Side the rocket train starts from, and the way the planet spins.
+/// </summary>
+public enum logicRocket
+{
+    left,
+    right
 }
 [System.Serializable]
 public class Episode

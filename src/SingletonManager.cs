@@ -20,6 +20,7 @@ public class SingletonManager : MonoBehaviour
         var def_id = amplitude.getDeviceId();
         Debug.Log(def_id);
         DontDestroyOnLoad(gameObject);
+        InitFB();
 
         // Each prefab is spawned under this object so it survives scene loads too. Null entries
         // are skipped.
@@ -34,7 +35,7 @@ public class SingletonManager : MonoBehaviour
             }
         }
     }
-    public void onApplicationQuit()
+    public void OnApplicationQuit()
     {
         Debug.Log("Quitting application - attempting to log amplitude event");
 
@@ -52,6 +53,11 @@ public class SingletonManager : MonoBehaviour
         }
         logoAnimation.PlayAnimation();
         AmplitudeManager.UserProperties_DaysInGame();
+    }
+
+    void OnApplicationPause(bool pauseStatus)
+    {
+        OnPauseFB(pauseStatus);
     }
 
     internal static void InitFB()
