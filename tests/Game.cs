@@ -16,14 +16,24 @@ public sealed class Game : IDisposable
     public readonly StringWriter log = new StringWriter();
 
     // Boots to the menu with these saved values.
-    public Game(params (string key, object value)[] saved)
+    public Game(params (string key, object value)[] saved) : this(4, saved)
+    {
+    }
+
+    public Game(float seconds, params (string key, object value)[] saved)
     {
         File.WriteAllLines(prefs, saved.Select(p => p.key + "\t" + p.value));
         Console.SetOut(log);
         Scenes.Register();
+        Boot(seconds);
+    }
+
+    // A new run of the game on the same saved data.
+    public void Boot(float seconds = 4)
+    {
         Engine.Reset(prefs);
         SceneManager.LoadScene("logo");
-        Engine.Run(4);
+        Engine.Run(seconds);
     }
 
     public void Dispose()
@@ -35,6 +45,21 @@ public sealed class Game : IDisposable
     public static GameObject Find(string name) => Engine.Active().First(o => o.name == name);
     public static T Find<T>(string name) => Find(name).GetComponent<T>();
     public static bool Shown(string name) => Engine.Active().Any(o => o.name == name);
+    public static int Count(string name) => Amplitude.Instance.events.Count(e => e.name == name);
+
+    public static void Menu()
+    {
+        SceneManager.LoadScene("menu");
+        Engine.Run(0.1f);
+    }
+
+    public static GameLogicController Enter(int planet)
+    {
+        Engine.Click("Play" + planet);
+        Engine.Step();
+        return GameLogicController.Inst();
+    }
+
     public static Dictionary<string, object> Event(string name) => Amplitude.Instance.events.Last(e => e.name == name).properties;
 
     // Taps ButtonStart whenever the waiting cosmonaut faces up with a carrier module about to pass
