@@ -230,6 +230,7 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : Divide(Quaternion.Inverse(parent.rotation) * (value - parent.position), parent.lossyScale);
         }
 
+        // Multiplying by identity turns a zero local rotation into none.
         public Quaternion rotation
         {
             get => parent == null ? localRotation * Quaternion.identity : parent.rotation * localRotation;
