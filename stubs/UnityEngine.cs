@@ -308,7 +308,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     public class Animation : Behaviour
@@ -409,7 +408,6 @@ namespace UnityEngine
         internal static double now;
         public static float deltaTime => Engine.FrameTime;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float time => (float)now;
         public static float unscaledTime => (float)now;
         public static int frameCount { get; internal set; }
     }
