@@ -13,7 +13,7 @@ public class BannerViewAdMob : MonoBehaviour
 
     public void Start()
     {
-        
+        inst = this;
     }
 
     public static BannerViewAdMob Inst()
@@ -44,7 +44,8 @@ public class BannerViewAdMob : MonoBehaviour
         #endif
 
 
-        // Create a large banner at the bottom of the screen.
+        // Create a large banner at the bottom of the screen, in place of any earlier one.
+        StopViewBanner();
         bannerView = new BannerView(adUnitId, AdSize.LARGE_BANNER, AdPosition.Bottom);
 
         // Called when an ad request has successfully loaded.
@@ -75,6 +76,7 @@ public class BannerViewAdMob : MonoBehaviour
     public void StopViewBanner()
     {
         bannerView?.Destroy();
+        bannerView = null;
     }
 
 

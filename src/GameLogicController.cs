@@ -189,6 +189,7 @@ public class GameLogicController : MonoBehaviour
             GameObject rocketH = Instantiate(rocketHead, v, new Quaternion(0, 0, 0, 0));
             // Seen from the right, head and tail are mirrored and the train grows in +x, since
             // subtracting a negative gap moves right.
+            rocketH.GetComponent<Rocket>().isHead = true;
             rocketH.GetComponent<SpriteRenderer>().flipX = true;
             listRocketModul.Add(rocketH);
             v.x -= dis;
@@ -309,7 +310,7 @@ public class GameLogicController : MonoBehaviour
         {
             Cosmonaut cosmonaut = cosmonauts.Where(x => !x.isGo).FirstOrDefault(x => x.gameObject.activeSelf);
             cosmonaut.SavePos();
-            cosmonaut.transform.localScale = new Vector3(0.6f, 0.6f, 0);
+            cosmonaut.transform.localScale = new Vector3(0.6f, 0.6f, 1);
             cosmonaut.PlayAnimation(currentCosmonaut);
         }
     }
