@@ -187,9 +187,9 @@ public class GameLogicController : MonoBehaviour
         {
             Vector3 v = triggerRightStart.transform.position;
             GameObject rocketH = Instantiate(rocketHead, v, new Quaternion(0, 0, 0, 0));
+            rocketH.GetComponent<Rocket>().isHead = true;
             // Seen from the right, head and tail are mirrored and the train grows in +x, since
             // subtracting a negative gap moves right.
-            rocketH.GetComponent<Rocket>().isHead = true;
             rocketH.GetComponent<SpriteRenderer>().flipX = true;
             listRocketModul.Add(rocketH);
             v.x -= dis;
