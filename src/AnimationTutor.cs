@@ -15,9 +15,9 @@ public class AnimationTutor : MonoBehaviour
         // because the coroutine runs once.
         tapList[0].SetActive(true);
         i++;
-        StartCoroutine(startAnimayion());
+        StartCoroutine(startAnimation());
     }
-    IEnumerator startAnimayion()
+    IEnumerator startAnimation()
     {
         yield return new WaitForSeconds(0.5f);
         tapList[i].SetActive(true);

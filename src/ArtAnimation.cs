@@ -12,7 +12,7 @@ public class ArtAnimation : MonoBehaviour
         // nothing.
         if (buble)
         {
-            StartCoroutine(startAnimayion());
+            StartCoroutine(startAnimation());
             return;
         }
 
@@ -23,7 +23,7 @@ public class ArtAnimation : MonoBehaviour
         }
 
     }
-    IEnumerator startAnimayion()
+    IEnumerator startAnimation()
     {
         // A random delay of 1–8 s keeps objects from starting in step.
         yield return new WaitForSeconds(Random.Range(1f, 8f));

@@ -17,8 +17,8 @@ public class Cosmonaut : MonoBehaviour
     public Quaternion saveRotation;
     public bool isSaveCosmonaut;
 
-    private Vector3 goTOPosition;
-    private float speedComonaut;
+    private Vector3 goToPosition;
+    private float speedCosmonaut;
 
     List<int> rotate;
     private int randomRotate;
@@ -26,7 +26,7 @@ public class Cosmonaut : MonoBehaviour
 
     void Start()
     {
-        speedComonaut = SingletonSettings.Inst().settings.speedCosmonaut;
+        speedCosmonaut = SingletonSettings.Inst().settings.speedCosmonaut;
         rotate = new List<int>() { -2, -1, 1, 2 };
         
         // The crash spin is ±1 or ±2 degrees per frame, never 0.
@@ -57,7 +57,7 @@ public class Cosmonaut : MonoBehaviour
             {
                 // The offset is not normalised, so speed scales with goTo's distance: an offset of
                 // (0,3) with speed 2 moves 6 units a second along the local axes.
-                transform.Translate(goTOPosition * Time.deltaTime * speedComonaut);
+                transform.Translate(goToPosition * Time.deltaTime * speedCosmonaut);
             }
         }
     }
@@ -92,7 +92,7 @@ public class Cosmonaut : MonoBehaviour
         StopAnimation(val);
         // Detaching happens first so the flight is not carried along by the parent's transform.
         gameObject.transform.parent = null;
-        goTOPosition = goTo.transform.localPosition;
+        goToPosition = goTo.transform.localPosition;
         isGo = true;
         particle.Play();
     }

@@ -16,34 +16,34 @@ public class LogoAnimation : MonoBehaviour
 
     public void PlayAnimation()
     {
-        StartCoroutine(startAnimayion(0));
+        StartCoroutine(startAnimation(0));
     }
 
     /// <summary>
     /// Shows frames 0 to 4, each 0.7 s apart, with a sound on frames 1 and 3 if sound is on. The
     /// menu loads after about 3.5 s, so imgList needs at least five sprites.
     /// </summary>
-    IEnumerator startAnimayion(int x)
+    IEnumerator startAnimation(int frame)
     {
         yield return new WaitForSeconds(0.7f);
 
-        LogoImage.sprite = imgList[x];
+        LogoImage.sprite = imgList[frame];
 
-        if (x == 1 || x == 3)
+        if (frame == 1 || frame == 3)
         {
             if (GameData.Inst().GetVolume() == true)
             {
                 audioLogo.Play();
             }
         }
-        if (x == 4)
+        if (frame == 4)
         {
             SoundsSource.Inst().PlayMainTheme();
             SceneManager.LoadScene("menu");
         }
         else
         {
-            StartCoroutine(startAnimayion(x + 1));
+            StartCoroutine(startAnimation(frame + 1));
         }
     }
 

@@ -16,7 +16,7 @@ public class SETTINGS : ScriptableObject
 [System.Serializable]
 public class LevelSettings
 {
-    public List<PositionСosmonaut> cosmonauts;
+    public List<PositionCosmonaut> cosmonauts;
     public float speedRocket;
     public int coins;
     public logicRocket positionRocket;
@@ -43,7 +43,7 @@ public class Episode
     public int endLvl;
 }
 [System.Serializable]
-public class PositionСosmonaut
+public class PositionCosmonaut
 {
     public int position;
 }

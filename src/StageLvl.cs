@@ -17,13 +17,13 @@ public class StageLvl : MonoBehaviour
         // markers remain until then.
         if (StageConteiner.transform.childCount > 0)
         {
-            List<GameObject> Destroylst = new List<GameObject>();
+            List<GameObject> destroyList = new List<GameObject>();
 
             foreach (Transform child in StageConteiner)
             {
-                Destroylst.Add(child.gameObject);
+                destroyList.Add(child.gameObject);
             }
-            Destroylst.ForEach(child => Destroy(child));
+            destroyList.ForEach(child => Destroy(child));
         }
         // Example: start 1, end 5, current 3 gives green, green, yellow, white, white.
         for (int i = startLvl; i <= endLvl; i++)
@@ -34,7 +34,7 @@ public class StageLvl : MonoBehaviour
             {
                 if (!flag)
                 {
-                    CreateInstatnce(Color.yellow);
+                    CreateInstance(Color.yellow);
                     flag = true;
                     continue;
 
@@ -42,16 +42,16 @@ public class StageLvl : MonoBehaviour
             }
             if (i < currentLvl)
             {
-                CreateInstatnce(Color.green);
+                CreateInstance(Color.green);
             }
             else if (i > currentLvl && currentLvl != endLvl)
             {
-                CreateInstatnce(Color.white);
+                CreateInstance(Color.white);
 
             }
             else if (currentLvl == endLvl)
             {
-                CreateInstatnce(Color.yellow);
+                CreateInstance(Color.yellow);
                 flag = true;
             }
 
@@ -60,7 +60,7 @@ public class StageLvl : MonoBehaviour
         flag = false;
     }
 
-    void CreateInstatnce(Color color)
+    void CreateInstance(Color color)
     {
 
         GameObject g = Instantiate(stage);
