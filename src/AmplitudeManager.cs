@@ -19,8 +19,7 @@ public static class AmplitudeManager
     {
         // One more than the number of '/'-separated entries is reported: "1/2" gives 2 parts and
         // reports 3.
-        string[] vs = GameData.Inst().GetBuyCosmo().Split('/');
-        Amplitude.Instance.setUserProperty("spaceman_count", vs.Length + 1);
+        Amplitude.Instance.setUserProperty("spaceman_count", GameData.Inst().GetBuyCosmo().Split('/').Length + 1);
     }
     public static void UserProperties_LevelsPlayed()
     {
@@ -36,10 +35,10 @@ public static class AmplitudeManager
         string date = GameData.Inst().GetFirstStartGameDate();
 
         // Parsing uses the current culture and throws if the stored string is not a valid date.
-        System.DateTime dt1 = System.Convert.ToDateTime(date);
+        System.DateTime firstStart = System.Convert.ToDateTime(date);
 
         // Days is truncated to whole days: 36 hours counts as 1.
-        System.TimeSpan diff = System.DateTime.Now - dt1;
+        System.TimeSpan diff = System.DateTime.Now - firstStart;
 
         Amplitude.Instance.setUserProperty("days_in_game", diff.Days);
 

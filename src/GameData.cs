@@ -101,9 +101,9 @@ public class GameData : MonoBehaviour
 
 	#endregion
 
-	public void SetRateMeShow(bool vol)
+	public void SetRateMeShow(bool val)
 	{
-		PlayerPrefs.SetInt("isRateMeShow", vol ? 1:0);
+		PlayerPrefs.SetInt("isRateMeShow", val ? 1:0);
 	}
 
 	public bool GetRateMeShow()
@@ -115,9 +115,9 @@ public class GameData : MonoBehaviour
 		return false;
 	}
 
-	public void SetTutor(bool vol)
+	public void SetTutor(bool val)
 	{
-		PlayerPrefs.SetInt("isTutor", vol ? 1:0);
+		PlayerPrefs.SetInt("isTutor", val ? 1:0);
 	}
 
 	public bool GetTutor()
@@ -156,9 +156,9 @@ public class GameData : MonoBehaviour
 	/// Records the first launch flag and time, then reports the first start to analytics on every
 	/// call.
 	/// </summary>
-	public void SetFirstStartGame(bool boobs)
+	public void SetFirstStartGame(bool val)
 	{
-		PlayerPrefs.SetInt("firstStartGame", boobs == true ? 1 : 0);
+		PlayerPrefs.SetInt("firstStartGame", val ? 1 : 0);
 		// Stored as local time text in the device culture, so parsing it back depends on that
 		// culture.
 		PlayerPrefs.SetString("firstStartGameDate", System.DateTime.Now.ToString());

@@ -59,7 +59,6 @@ public class GameLogicController : MonoBehaviour
     int currentEpisod = 0;
     int refreshCurrentEpisod = 0;
     SpriteRenderer spriteEarth;
-    bool tapfalse;
 
     static GameLogicController inst;
     public static GameLogicController Inst()
@@ -179,9 +178,9 @@ public class GameLogicController : MonoBehaviour
             }
 
             //создание хвоста
-            GameObject rock = Instantiate(rocketTail, v, new Quaternion(0, 0, 0, 0));
-            rock.GetComponent<Rocket>().target = listRocketModul[listRocketModul.Count - 1];
-            listRocketModul.Add(rock);
+            GameObject rocketT = Instantiate(rocketTail, v, new Quaternion(0, 0, 0, 0));
+            rocketT.GetComponent<Rocket>().target = listRocketModul[listRocketModul.Count - 1];
+            listRocketModul.Add(rocketT);
         }
         else
         {
@@ -209,10 +208,10 @@ public class GameLogicController : MonoBehaviour
                 listRocketModul.Add(rocketB);
                 v.x -= dis;
             }
-            GameObject rock = Instantiate(rocketTail, v, new Quaternion(0, 0, 0, 0));
-            rock.GetComponent<Rocket>().target = listRocketModul[listRocketModul.Count - 1];
-            listRocketModul.Add(rock);
-            rock.GetComponent<SpriteRenderer>().flipX = true;
+            GameObject rocketT = Instantiate(rocketTail, v, new Quaternion(0, 0, 0, 0));
+            rocketT.GetComponent<Rocket>().target = listRocketModul[listRocketModul.Count - 1];
+            listRocketModul.Add(rocketT);
+            rocketT.GetComponent<SpriteRenderer>().flipX = true;
         }
 
         if (currentLevel.earthDirection == logicRocket.left)

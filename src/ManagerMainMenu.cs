@@ -11,7 +11,7 @@ public class ManagerMainMenu : MonoBehaviour
     private Text countCoins;
     GameData data;
     int currentLvl;
-    int x;
+    int episodeIndex;
     public int bufMoney;
     public int dataMoney;
 
@@ -34,7 +34,7 @@ public class ManagerMainMenu : MonoBehaviour
     {
         inst = this;
         data = GameData.Inst();
-        x = 0;
+        episodeIndex = 0;
         dataMoney = data.GetMoney();
         bufMoney = dataMoney;
         currentLvl = data.GetCurrentLvlMaxComplete();
@@ -54,23 +54,23 @@ public class ManagerMainMenu : MonoBehaviour
 
         foreach (ButtonEarthMenu level in listLevelEarth)
         {
-            if (currentLvl >= episode[x].startLvl && currentLvl <= episode[x].endLvl)
+            if (currentLvl >= episode[episodeIndex].startLvl && currentLvl <= episode[episodeIndex].endLvl)
             {
                 if (level.isBlock != true)
                 {
                     level.UnlockLvl();
                 }
-                HorizontalScrollSnap.Inst().SetScreen(x);
+                HorizontalScrollSnap.Inst().SetScreen(episodeIndex);
                 // The current planet's button is enlarged and centred in the carousel.
                 level.gameObject.transform.localScale = new Vector3(2, 2, 0);
             }
-            else if (currentLvl > episode[x].endLvl)
+            else if (currentLvl > episode[episodeIndex].endLvl)
             {
                 level.UnlockLvl();
             }
 
 
-            x++;
+            episodeIndex++;
         }
 
 

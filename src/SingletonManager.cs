@@ -17,21 +17,19 @@ public class SingletonManager : MonoBehaviour
         amplitude.trackSessionEvents(true);
         amplitude.init("YOUR_AMPLITUDE_API_KEY");
 
-        var def_id = amplitude.getDeviceId();
-        Debug.Log(def_id);
+        Debug.Log(amplitude.getDeviceId());
         DontDestroyOnLoad(gameObject);
         InitFB();
 
         // Each prefab is spawned under this object so it survives scene loads too. Null entries
         // are skipped.
-        foreach (var mono in _singletones)
+        foreach (var prefab in _singletones)
         {
-            Transform container = GetComponent<Transform>();
-            if (mono != null)
+            if (prefab != null)
             {
-                GameObject _mono = Instantiate(mono);
-                _mono.transform.SetParent(container);
-                _mono.transform.localPosition = Vector3.zero;
+                GameObject singleton = Instantiate(prefab);
+                singleton.transform.SetParent(transform);
+                singleton.transform.localPosition = Vector3.zero;
             }
         }
     }

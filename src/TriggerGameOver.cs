@@ -13,8 +13,7 @@ public class TriggerGameOver : MonoBehaviour
         {
             return;
         }
-        var _layer = col.gameObject.layer;
-        if (_layer == (int)GameLayer.Cosmonaut)
+        if (col.gameObject.layer == (int)GameLayer.Cosmonaut)
         {
             if (col.gameObject.GetComponent<Cosmonaut>().isSaveCosmonaut)
             {
