@@ -30,7 +30,7 @@ public class ButtonEarthMenu : MonoBehaviour
     {
         if (trigerPosition != null)
         {
-            Vector3 v = trigerPosition.transform.position;
+            Vector3 v = trigerPosition.position;
 
             // Distance shrunk by 500; scale is 2.5 minus it, so 0.4 gives 2.1 and 1.5 gives 1.0.
             // Outside that range the last scale is kept.
@@ -99,7 +99,6 @@ public class ButtonEarthMenu : MonoBehaviour
     public int GetEpisod()
     {
         int lvl = GameData.Inst().GetCurrentLvlMaxComplete();
-        episode = new List<Episode>();
         episode = SingletonSettings.Inst().settings.episodeLvl;
         int currentEpisod = 0;
 

@@ -82,8 +82,6 @@ public class GameLogicController : MonoBehaviour
         }
 
         spriteEarth = GetComponent<SpriteRenderer>();
-        refreshCurrentEpisod = 0;
-        episode = new List<Episode>();
         episode = SingletonSettings.Inst().settings.episodeLvl;
         // The planet sprite is chosen once per scene load; an episode index past the sprite list
         // falls back to the first sprite.

@@ -39,7 +39,6 @@ public class ManagerMainMenu : MonoBehaviour
         bufMoney = dataMoney;
         currentLvl = data.GetCurrentLvlMaxComplete();
 
-        episode = new List<Episode>();
         episode = SingletonSettings.Inst().settings.episodeLvl;
 
         // The rate prompt appears once, after the seventh level is passed.

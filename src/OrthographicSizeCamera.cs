@@ -15,6 +15,6 @@ public class OrthographicSizeCamera : MonoBehaviour
         float aspectRatio = (float)Screen.height / Screen.width;
         float targetWidth = 550; 
         float targetOrthographicSize = targetWidth * aspectRatio / 200f;
-        Camera.main.orthographicSize = targetOrthographicSize;
+        cam.orthographicSize = targetOrthographicSize;
     }
 }

@@ -15,7 +15,7 @@ public class StageLvl : MonoBehaviour
     {
         // Children are collected first, then destroyed. Destroy takes effect at frame end, so old
         // markers remain until then.
-        if (StageConteiner.transform.childCount > 0)
+        if (StageConteiner.childCount > 0)
         {
             List<GameObject> destroyList = new List<GameObject>();
 
@@ -66,7 +66,7 @@ public class StageLvl : MonoBehaviour
         GameObject g = Instantiate(stage);
         g.SetActive(true);
         g.GetComponent<Image>().color = color;
-        g.transform.SetParent(StageConteiner.transform);
+        g.transform.SetParent(StageConteiner);
         g.transform.localScale = new Vector3(0.5f, 0.5f);
         g.transform.localPosition = new Vector3(g.transform.localPosition.x, g.transform.localPosition.y, 0);
     }

@@ -16,7 +16,6 @@ public class TopArtManger : MonoBehaviour
     {
         currentEpisod = 0;
         data = GameData.Inst();
-        episode = new List<Episode>();
         episode = SingletonSettings.Inst().settings.episodeLvl;
         currentLvl = data.GetCurrentLvl();
         foreach (Episode t in episode)
